@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Builds the ammo store rows as child sprites and text meshes under this object; updateAmmoDisplay

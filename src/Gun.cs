@@ -75,7 +75,7 @@ public class Gun : MonoBehaviour {
 		// punching.
 		if (canPunch && !_player.IsPunching) {
 			
-			_audioManager.PlaySound(_audioSource, (int)AudioManager.SOUND_NAMES.FIST);
+			_audioManager.PlaySound(_audioSource, (int)AudioManager.Audios.Punch);
 			_player.enablePunchModeAnimation();
 			
 		}else{
@@ -91,7 +91,7 @@ public class Gun : MonoBehaviour {
 
 			if (_currentBulletToFire != null) {
 				
-				_audioManager.PlaySound(_audioSource, (int)AudioManager.SOUND_NAMES.SHOOT);
+				_audioManager.PlaySound(_audioSource, (int)AudioManager.Audios.FiresFruit);
 				string bulletName = _currentBulletToFire.GetComponent<Bullet>().name;
 				GameObject thrownBullet = ObjectPoolerScript.current.GetPooledObject(bulletName);
 				// The pooled bullet is placed at the gun and activated before the count check, so
@@ -239,7 +239,7 @@ public class Gun : MonoBehaviour {
 			if ( _currentBombCount > 0 ) {
 
 
-				_audioManager.PlaySound(_audioSource, (int)AudioManager.SOUND_NAMES.BOMB);
+				_audioManager.PlaySound(_audioSource, (int)AudioManager.Audios.ThrowBomb);
 				// Bombs are instantiated fresh each throw rather than taken from the object pool
 				// used for bullets.
 				GameObject bombThrown = (GameObject) Instantiate(_currentBombToFire, gameObject.transform.position, gameObject.transform.rotation);

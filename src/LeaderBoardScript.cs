@@ -1,7 +1,6 @@
 using UnityEngine;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
-using GooglePlayGames.BasicApi.SavedGame;
 
 public class LeaderBoardScript : MonoBehaviour {
 

@@ -475,14 +475,14 @@ public class MissionManager : MonoBehaviour
         _audioSource.Stop();
         // Uses the AudioManager's own source, since the "Sounds" source was just stopped.
         AudioSource aud = GameObject.Find("AudioManager").GetComponent<AudioSource>();
-        _audioMGR.PlaySound(aud, (int)AudioManager.SoundEffects.MissionAccomplished);
+        _audioMGR.PlaySound(aud, (int)AudioManager.Audios.MissionAccomplished);
     }
 
     private void playMissionFailedSoundFX()
     {
         _audioSource.Stop();
         AudioSource aud = GameObject.Find("AudioManager").GetComponent<AudioSource>();
-        _audioMGR.PlaySound(aud, (int)AudioManager.SoundEffects.MissionFailed);
+        _audioMGR.PlaySound(aud, (int)AudioManager.Audios.MissionFailed);
     }
 
     public string getMissionStatus()
