@@ -5,6 +5,7 @@ public class PowerUpsManager : MonoBehaviour {
 
 	public GameObject ammoUpToGive;
 	public int bulletToGive = 25, bombToGive = 2;
+	public float ammoUpGenerationInterval = 10.0f;
 	public float maxLeftPosition = -12.0f;
 	public float maxRightPosition = 12.0f;
 
@@ -17,6 +18,7 @@ public class PowerUpsManager : MonoBehaviour {
 	void Start () {
 		_storeMGR = GameObject.Find("StoreManager").GetComponent<StoreManager>();
 		initializePowerUpList();
+		InvokeRepeating("generateAmmoUp", ammoUpGenerationInterval, ammoUpGenerationInterval);
 	}
 
 	private void generateAmmoUp()
