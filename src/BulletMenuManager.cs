@@ -102,6 +102,7 @@ public class BulletMenuManager : MonoBehaviour {
 	public void openMenu(){
 		_sprites = _storeMGR.getLoadedSprites ();
 
+		displayHeaders ();
 		displayBullets ();
 	}
 
