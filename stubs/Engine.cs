@@ -85,7 +85,9 @@ namespace Stubs
 		public static void Wait(float seconds)
 		{
 			int frames = (int)Math.Round(seconds / FixedStep);
-			for (int i = 0; i < frames; i++) Frame();
+			bool loaded = false;
+			for (int i = 0; i < frames; i++) loaded = Frame();
+			if (loaded) Frame();
 		}
 
 		public static void PressKey(KeyCode key) { keysDown.Add(key); }
@@ -124,19 +126,30 @@ namespace Stubs
 			}
 		}
 
+		/// <summary>A message to the object's scripts, such as a mouse press; false when none has it.</summary>
+		public static bool Send(GameObject go, string method) { return Send(go, method, null, false); }
+
 		/// <summary>Any object by name or path, inactive ones too.</summary>
 		public static GameObject FindAny(string path) { return Find(path, true); }
 
 		// ---------------------------------------------------------------- frames
 
-		public static void Frame()
+		/// <summary>One frame; true when it ended by loading a scene.</summary>
+		public static bool Frame()
 		{
-			foreach (MonoBehaviour b in Behaviours())
+			// Scripts made by a Start start in the same frame too.
+			bool starting = true;
+			while (starting)
 			{
-				if (b.awoken && !b.started && Alive(b))
+				starting = false;
+				foreach (MonoBehaviour b in Behaviours())
 				{
-					b.started = true;
-					Call(b, "Start", null, false);
+					if (b.awoken && !b.started && Alive(b))
+					{
+						b.started = true;
+						starting = true;
+						Call(b, "Start", null, false);
+					}
 				}
 			}
 
@@ -173,7 +186,7 @@ namespace Stubs
 
 			keysDown.Clear();
 			touches.Clear();
-			EndOfFrame();
+			return EndOfFrame();
 		}
 
 		static void Each(string message)
@@ -192,7 +205,7 @@ namespace Stubs
 		static bool Alive(Component c) { return !c.destroyed && c.owner.activeInHierarchy; }
 
 		/// <summary>Destroys what was marked this frame, then builds a requested scene.</summary>
-		static void EndOfFrame()
+		static bool EndOfFrame()
 		{
 			while (toDestroy.Count > 0)
 			{
@@ -201,7 +214,7 @@ namespace Stubs
 				DestroyNow(go);
 			}
 
-			if (pendingScene < 0) return;
+			if (pendingScene < 0) return false;
 			int index = pendingScene;
 			pendingScene = -1;
 			foreach (GameObject go in objects.ToArray())
@@ -220,6 +233,7 @@ namespace Stubs
 			{
 				if (go.activeInHierarchy) Wake(go);
 			}
+			return true;
 		}
 
 		// ---------------------------------------------------------------- objects

@@ -210,6 +210,8 @@ namespace UnityEngine
 				if (parentTransform != null) parentTransform.children.Remove(this);
 				parentTransform = value;
 				if (value != null) value.children.Add(this);
+				// A child of a prefab is part of that prefab.
+				if (value != null && value.owner.isPrefab) Engine.MakePrefab(owner);
 				position = worldPosition;
 				rotation = worldRotation;
 			}
