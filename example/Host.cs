@@ -94,10 +94,11 @@ public class Host
 		return true;
 	}
 
-	/// <summary>A mouse press and release on the object.</summary>
+	/// <summary>A mouse press, a frame, and the release on the object.</summary>
 	public static void Click(GameObject target)
 	{
 		Engine.Send(target, "OnMouseDown");
+		if (Engine.Frame()) Engine.Frame();
 		Engine.Send(target, "OnMouseUp");
 	}
 

@@ -48,7 +48,11 @@ namespace Stubs
 		/// <summary>Forgets every object, scene, invoke and setting, as a fresh start of the program.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in objects) go.destroyed = true;
+			foreach (GameObject go in objects)
+			{
+				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
+			}
 			objects.Clear(); toDestroy.Clear(); invokes.Clear(); routines.Clear(); contacts.Clear(); scenes.Clear();
 			keysDown.Clear(); touches.Clear(); Log.Clear();
 			building = null; pendingScene = -1; time = 0; Time.timeScale = 1f;
@@ -292,6 +296,9 @@ namespace Stubs
 				}
 				else
 				{
+					// The body leaves the simulation and comes back at rest.
+					Rigidbody2D body = o.GetComponent<Rigidbody2D>();
+					if (body != null) body.velocity = Vector2.zero;
 					routines.RemoveAll(r => r.owner.owner == o);
 					foreach (MonoBehaviour b in o.components.OfType<MonoBehaviour>().ToArray()) Call(b, "OnDisable", null, false);
 				}
