@@ -19,6 +19,9 @@ public class MissionTests : Play
 		Assert.True(Find("BG/Front").GetComponent<Renderer>().material.mainTextureOffset.x != frontOffset.x);
 		Assert.True(Find("Building").transform.position.x < building - 4);
 		Assert.True(Find("Camera").transform.position.x > 1);
+		Assert.NotEqual(0, Find("Sun").transform.rotation.w - 1, 3);
+		Assert.True(Find("Sky").GetComponent<Renderer>().material.mainTextureOffset.x > 0);
+		Assert.True(Find("Clouds").GetComponent<Renderer>().sharedMaterial.GetTextureOffset("_MainTex").x > 0);
 		Do("up MoveRight");
 		Assert.Equal(0, player.GetComponent<Rigidbody2D>().velocity.x);
 
@@ -297,4 +300,21 @@ public class MissionTests : Play
 		Assert.False(Find("GameResultsPopUp").activeSelf);
 	}
 
+}
+
+public class MobileTests : Play
+{
+	public MobileTests() : base(true) { }
+
+	[Fact]
+	public void OnAMobileOnlyTouchesMoveThePlayerWhileTheyLast()
+	{
+		PlayMission("Cebu");
+		GameObject player = Find("Player");
+		Do("down MoveRight", "wait 0.5", "up MoveRight");
+		Assert.Equal(0, player.transform.position.x, 3);
+		Do("touch MoveRight began", "wait 0.1");
+		Assert.True(player.transform.position.x > 0);
+		Assert.False(player.GetComponent<Player>().isMoving());
+	}
 }
