@@ -31,7 +31,7 @@ namespace UnityEngine
 		public static Vector3 right => new Vector3(1, 0, 0);
 		public static Vector3 left => new Vector3(-1, 0, 0);
 
-		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
+		internal float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
@@ -61,13 +61,13 @@ namespace UnityEngine
 	{
 		public float x, y, z, w;
 
-		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+		internal Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
-		public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+		internal static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
 		const float Deg = (float)(180.0 / Math.PI);
 
-		public static Quaternion AngleAxis(float angle, Vector3 axis)
+		internal static Quaternion AngleAxis(float angle, Vector3 axis)
 		{
 			float len = axis.magnitude;
 			if (len == 0) return identity;
@@ -79,12 +79,12 @@ namespace UnityEngine
 		/// <summary>
 		/// Rotation by z, then x, then y degrees, the engine's order.
 		/// </summary>
-		public static Quaternion Euler(Vector3 e)
+		internal static Quaternion Euler(Vector3 e)
 		{
 			return AngleAxis(e.y, new Vector3(0, 1, 0)) * AngleAxis(e.x, new Vector3(1, 0, 0)) * AngleAxis(e.z, new Vector3(0, 0, 1));
 		}
 
-		public Vector3 eulerAngles
+		internal Vector3 eulerAngles
 		{
 			get
 			{
@@ -126,7 +126,7 @@ namespace UnityEngine
 
 		public static Color red => new Color(1, 0, 0, 1);
 		public static Color green => new Color(0, 1, 0, 1);
-		public static Color white => new Color(1, 1, 1, 1);
+		internal static Color white => new Color(1, 1, 1, 1);
 
 		public static Color Lerp(Color a, Color b, float t)
 		{

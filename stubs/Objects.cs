@@ -43,8 +43,6 @@ namespace UnityEngine
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object obj) { Engine.Keep(obj); }
-
-		public override string ToString() { return name; }
 	}
 
 	public sealed class GameObject : Object

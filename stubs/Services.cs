@@ -79,7 +79,7 @@ namespace UnityEngine
 				foreach (string file in files)
 				{
 					byte[] header = new byte[24];
-					using (FileStream stream = File.OpenRead(file)) stream.Read(header, 0, header.Length);
+					using (FileStream stream = File.OpenRead(file)) stream.ReadExactly(header, 0, header.Length);
 					int width = (header[16] << 24) | (header[17] << 16) | (header[18] << 8) | header[19];
 					int height = (header[20] << 24) | (header[21] << 16) | (header[22] << 8) | header[23];
 					Sprite sprite = new Sprite { name = Path.GetFileNameWithoutExtension(file), size = new Vector2(width / 100f, height / 100f) };
