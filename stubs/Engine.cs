@@ -102,23 +102,30 @@ namespace Stubs
 		public static void Collide(GameObject a, GameObject b)
 		{
 			contacts.Add((a, b));
-			Send(a, "OnCollisionEnter2D", new Collision2D(b), true);
-			Send(b, "OnCollisionEnter2D", new Collision2D(a), true);
+			Contact(a, b, "OnCollisionEnter2D");
 		}
 
 		public static void Trigger(GameObject a, GameObject b)
 		{
-			Send(a, "OnTriggerEnter2D", b.GetComponent<Collider2D>(), true);
-			Send(b, "OnTriggerEnter2D", a.GetComponent<Collider2D>(), true);
+			Contact(a, b, "OnTriggerEnter2D");
 		}
 
 		public static void Exit(GameObject a, GameObject b)
 		{
 			contacts.RemoveAll(c => (c.a == a && c.b == b) || (c.a == b && c.b == a));
-			Send(a, "OnCollisionExit2D", new Collision2D(b), true);
-			Send(b, "OnCollisionExit2D", new Collision2D(a), true);
-			Send(a, "OnTriggerExit2D", b.GetComponent<Collider2D>(), true);
-			Send(b, "OnTriggerExit2D", a.GetComponent<Collider2D>(), true);
+			Contact(a, b, "OnCollisionExit2D");
+			Contact(a, b, "OnTriggerExit2D");
+		}
+
+		/// <summary>
+		/// The contact message to each object with the other: a Collision2D for collisions, the
+		/// other's Collider2D for triggers.
+		/// </summary>
+		static void Contact(GameObject a, GameObject b, string method)
+		{
+			bool trigger = method.StartsWith("OnTrigger");
+			Send(a, method, trigger ? b.GetComponent<Collider2D>() : new Collision2D(b), true);
+			Send(b, method, trigger ? a.GetComponent<Collider2D>() : new Collision2D(a), true);
 		}
 
 		/// <summary>OnApplicationQuit to every active object.</summary>
@@ -166,11 +173,7 @@ namespace Stubs
 					if (Alive(body)) body.transform.position = body.transform.position + (Vector3)(body.velocity * Time.deltaTime);
 				}
 				contacts.RemoveAll(c => !c.a.activeInHierarchy || !c.b.activeInHierarchy);
-				foreach ((GameObject a, GameObject b) in contacts.ToArray())
-				{
-					Send(a, "OnCollisionStay2D", new Collision2D(b), true);
-					Send(b, "OnCollisionStay2D", new Collision2D(a), true);
-				}
+				foreach ((GameObject a, GameObject b) in contacts.ToArray()) Contact(a, b, "OnCollisionStay2D");
 			}
 			Each("Update");
 
@@ -299,10 +302,16 @@ namespace Stubs
 					// The body leaves the simulation and comes back at rest.
 					Rigidbody2D body = o.GetComponent<Rigidbody2D>();
 					if (body != null) body.velocity = Vector2.zero;
-					routines.RemoveAll(r => r.owner.owner == o);
-					foreach (MonoBehaviour b in o.components.OfType<MonoBehaviour>().ToArray()) Call(b, "OnDisable", null, false);
+					Disable(o);
 				}
 			}
+		}
+
+		/// <summary>An object going inactive: its coroutines stop and its scripts get OnDisable.</summary>
+		static void Disable(GameObject o)
+		{
+			routines.RemoveAll(r => r.owner.owner == o);
+			foreach (MonoBehaviour b in o.components.OfType<MonoBehaviour>().ToArray()) Call(b, "OnDisable", null, false);
 		}
 
 		internal static void Keep(Object obj)
@@ -327,10 +336,7 @@ namespace Stubs
 			GameObject[] tree = go.GetComponentsInChildren<Transform>(true).Select(t => t.owner).ToArray();
 			foreach (GameObject o in tree)
 			{
-				if (o.activeInHierarchy && !o.isPrefab)
-				{
-					foreach (MonoBehaviour b in o.components.OfType<MonoBehaviour>().ToArray()) Call(b, "OnDisable", null, false);
-				}
+				if (o.activeInHierarchy && !o.isPrefab) Disable(o);
 			}
 			foreach (GameObject o in tree)
 			{
@@ -338,7 +344,6 @@ namespace Stubs
 				foreach (Component c in o.components) c.destroyed = true;
 				objects.Remove(o);
 				invokes.RemoveAll(i => i.target.owner == o);
-				routines.RemoveAll(r => r.owner.owner == o);
 			}
 			if (go.transform.parentTransform != null) go.transform.parentTransform.children.Remove(go.transform);
 		}
