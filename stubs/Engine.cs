@@ -96,22 +96,30 @@ namespace Stubs
 
 		public static void PressKey(KeyCode key) { keysDown.Add(key); }
 
-		public static void AddTouch(Vector2 position, TouchPhase phase) { touches.Add(new Touch { position = position, phase = phase }); }
+		/// <summary>A touch that began is held, as Stationary, until it ends at the same place.</summary>
+		public static void AddTouch(Vector2 position, TouchPhase phase)
+		{
+			touches.RemoveAll(t => t.position.Equals(position));
+			touches.Add(new Touch { position = position, phase = phase });
+		}
 
 		/// <summary>A collision that starts now and stays each fixed step until Exit.</summary>
 		public static void Collide(GameObject a, GameObject b)
 		{
+			StartScripts();
 			contacts.Add((a, b));
 			Contact(a, b, "OnCollisionEnter2D");
 		}
 
 		public static void Trigger(GameObject a, GameObject b)
 		{
+			StartScripts();
 			Contact(a, b, "OnTriggerEnter2D");
 		}
 
 		public static void Exit(GameObject a, GameObject b)
 		{
+			StartScripts();
 			contacts.RemoveAll(c => (c.a == a && c.b == b) || (c.a == b && c.b == a));
 			Contact(a, b, "OnCollisionExit2D");
 			Contact(a, b, "OnTriggerExit2D");
@@ -148,22 +156,7 @@ namespace Stubs
 		/// <summary>One frame; true when it ended by loading a scene.</summary>
 		public static bool Frame()
 		{
-			// Scripts made by a Start start in the same frame too.
-			bool starting = true;
-			while (starting)
-			{
-				starting = false;
-				foreach (MonoBehaviour b in Behaviours())
-				{
-					if (b.awoken && !b.started && Alive(b))
-					{
-						b.started = true;
-						starting = true;
-						Call(b, "Start", null, false);
-					}
-				}
-			}
-
+			StartScripts();
 			time += Time.deltaTime;
 			if (Time.timeScale > 0)
 			{
@@ -192,8 +185,28 @@ namespace Stubs
 			}
 
 			keysDown.Clear();
-			touches.Clear();
+			touches.RemoveAll(t => t.phase == TouchPhase.Ended);
+			for (int i = 0; i < touches.Count; i++) touches[i] = new Touch { position = touches[i].position, phase = TouchPhase.Stationary };
 			return EndOfFrame();
+		}
+
+		/// <summary>Start for every awake script that has not started; scripts made by a Start start too.</summary>
+		static void StartScripts()
+		{
+			bool starting = true;
+			while (starting)
+			{
+				starting = false;
+				foreach (MonoBehaviour b in Behaviours())
+				{
+					if (b.awoken && !b.started && Alive(b))
+					{
+						b.started = true;
+						starting = true;
+						Call(b, "Start", null, false);
+					}
+				}
+			}
 		}
 
 		static void Each(string message)

@@ -6,17 +6,12 @@ public static class Everyplay
 {
 	public delegate void ReadyForRecordingDelegate(bool enabled);
 
-	static ReadyForRecordingDelegate readyHandlers;
 	static bool recording;
 
 	public static event ReadyForRecordingDelegate ReadyForRecording
 	{
-		add
-		{
-			readyHandlers += value;
-			value(true);
-		}
-		remove { readyHandlers -= value; }
+		add { value(true); }
+		remove { }
 	}
 
 	public static bool IsSupported() { return true; }
@@ -39,7 +34,6 @@ public static class Everyplay
 
 	internal static void Reset()
 	{
-		readyHandlers = null;
 		recording = false;
 	}
 }

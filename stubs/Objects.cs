@@ -157,7 +157,6 @@ namespace UnityEngine
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }

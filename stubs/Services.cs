@@ -21,7 +21,7 @@ namespace UnityEngine
 
 	public enum KeyCode { Escape }
 
-	public enum TouchPhase { Began, Ended }
+	public enum TouchPhase { Began, Stationary, Ended }
 
 	public struct Touch
 	{

@@ -313,8 +313,11 @@ public class MobileTests : Play
 		GameObject player = Find("Player");
 		Do("down MoveRight", "wait 0.5", "up MoveRight");
 		Assert.Equal(0, player.transform.position.x, 3);
-		Do("touch MoveRight began", "wait 0.1");
-		Assert.True(player.transform.position.x > 0);
+		Do("touch MoveRight began", "wait 1");
+		Assert.True(player.transform.position.x > 4);
+		Assert.True(player.GetComponent<Player>().isMoving());
+		Do("touch MoveRight ended", "wait 0.1");
+		Assert.Equal(0, player.GetComponent<Rigidbody2D>().velocity.x);
 		Assert.False(player.GetComponent<Player>().isMoving());
 	}
 }
