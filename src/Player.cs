@@ -381,6 +381,10 @@ public class Player : MonoBehaviour {
 				if(_gun != null)
 				{
 					bool switchGun = _gun.updateCurrentBulletOrBomb(bulletUp.Type);
+					if(switchGun && "BOMB".Equals(bulletUp.Type))
+					{
+						_gun.showBombButton();
+					}
 				}
 
 				Destroy(objectCollided.gameObject);

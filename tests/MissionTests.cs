@@ -178,17 +178,25 @@ public class MissionTests : Play
 	public void PickupsAddAmmoAndLifeAndStopWithTheMission()
 	{
 		PlayMission("Cebu");
-		Do("wait 10.1");
-		AmmoUp pickup = GameObject.Find("AmmoUp(Clone)").GetComponent<AmmoUp>();
+		AmmoUp pickup = null;
+		for (int i = 0; i < 20 && pickup == null; i++)
+		{
+			Do("wait 10");
+			pickup = GameObject.FindGameObjectsWithTag("AmmoUp").Select(g => g.GetComponent<AmmoUp>()).FirstOrDefault(a => a.AmmoName == "watermelon");
+		}
 		StoreManager store = Find("StoreManager").GetComponent<StoreManager>();
-		Assert.Contains(pickup.AmmoName, new[] { "apple", "carrot", "watermelon" });
-		Assert.Equal(store.getAmmoType(pickup.AmmoName), pickup.Type);
-		Assert.Equal(pickup.Type == "BULLET" ? 25 : 2, pickup.Count);
+		Assert.Equal("BOMB", pickup.Type);
+		Assert.Equal(2, pickup.Count);
+		Assert.False(Find("ButtonBomb").activeSelf);
 
-		Do("collide Player AmmoUp(Clone)");
-		Assert.Equal(pickup.Count, store.getAmmoCount(pickup.AmmoName));
-		Assert.Equal("x " + pickup.Count, Text(pickup.Type == "BULLET" ? "BulletDisplay/Counter" : "BombDisplay/Counter"));
+		Engine.Collide(Find("Player"), pickup.gameObject);
+		Engine.Frame();
+		Assert.Equal(2, store.getAmmoCount("watermelon"));
+		Assert.Equal("x 2", Text("BombDisplay/Counter"));
 		Assert.False(pickup);
+		Do("click ButtonBomb");
+		Assert.NotNull(GameObject.Find("watermelon(Clone)"));
+		Assert.Equal("x 1", Text("BombDisplay/Counter"));
 
 		Do("collide Player LifeUp");
 		Assert.Equal(4, Find("Player").GetComponent<Health>().CurrentHealth);
