@@ -24,9 +24,6 @@ public class Bouncer : MonoBehaviour {
 
 		Vector2 force = Vector2.zero;
 
-		float posX = OwnerObject.transform.position.x;
-		float posY = OwnerObject.transform.position.y;
-
 		Rigidbody2D rigidBody = OwnerObject.gameObject.GetComponent<Rigidbody2D>();
 		if(rigidBody != null)
 		{
@@ -34,12 +31,12 @@ public class Bouncer : MonoBehaviour {
 			{
 				case BOUNCE_LEFT:
 					Debug.Log("Bounce LEFT!");
-					force = getForceValue(BOUNCE_LEFT, OwnerObject, force, posX, posY );
+					force = getForceValue(BOUNCE_LEFT, OwnerObject, force);
 				break;
 
 				case BOUNCE_RIGHT:
 					Debug.Log("Bounce RIGHT!");
-					force = getForceValue(BOUNCE_RIGHT, OwnerObject, force, posX, posY );
+					force = getForceValue(BOUNCE_RIGHT, OwnerObject, force);
 				break;
 			}
 
@@ -52,11 +49,9 @@ public class Bouncer : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The force includes the owner's world position, so the impulse grows with distance from the
-	/// origin as well as with forceValue.
+	/// The force is forceValue across in the given direction, whatever the owner's position.
 	/// </summary>
-	private Vector2 getForceValue(string direction, GameObject OwnerObject, Vector2 force, 
-		float posX, float posY )
+	private Vector2 getForceValue(string direction, GameObject OwnerObject, Vector2 force)
 	{
 		string tag = OwnerObject.gameObject.tag;
 		
@@ -69,11 +64,11 @@ public class Bouncer : MonoBehaviour {
 				case "Bullet":
 					if(BOUNCE_RIGHT.Equals(direction))
 					{
-						force = new Vector2(posX+forceValue, posY+randomizeForceValue(forceValue) );
+						force = new Vector2(forceValue, randomizeForceValue(forceValue) );
 					}
 					else
 					{
-						force = new Vector2(posX+-1*(forceValue), posY+randomizeForceValue(forceValue) );
+						force = new Vector2(-1*(forceValue), randomizeForceValue(forceValue) );
 					}
 				break;
 
@@ -82,11 +77,11 @@ public class Bouncer : MonoBehaviour {
 				default:
 					if(BOUNCE_RIGHT.Equals(direction))
 					{
-						force = new Vector2(posX+forceValue, posY+1*(forceValue) );
+						force = new Vector2(forceValue, 1*(forceValue) );
 					}
 					else
 					{
-						force = new Vector2(posX+-1*(forceValue), posY+1*(forceValue) );
+						force = new Vector2(-1*(forceValue), 1*(forceValue) );
 					}
 				break;
 			}

@@ -94,8 +94,10 @@ public class MissionTests : Play
 		Assert.False(enemy);
 		Assert.Equal("1", Text("NumberOfKills"));
 
+		// A shot flies at the bullet's force wherever it is fired from.
+		Find("Player").transform.position = new Vector3(9, -4, 0);
 		Do("click MoveLeft", "click ButtonFire");
-		Assert.True(GameObject.Find("soybean(Clone)").GetComponent<Rigidbody2D>().velocity.x < 0);
+		Assert.Equal(-10, GameObject.Find("soybean(Clone)").GetComponent<Rigidbody2D>().velocity.x, 3);
 
 		Do("click StoreDisplay", "click buynow_cart_apple", "click buynow_cart_carrot", "click CloseBtn");
 		Assert.Equal("x 25", Text("BulletDisplay/Counter"));
