@@ -136,8 +136,7 @@ public class MissionManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs on every ending and again after doubling. Each call adds this mission's kills to the
-    /// saved total again, so a doubled reward counts the same kills twice.
+    /// Runs once on every ending and adds this mission's kills to the saved total.
     /// </summary>
     private void persistsData(bool isMissionAccomplished) //when mission is accomplished or failed
     {
@@ -385,29 +384,22 @@ public class MissionManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Doubles the bonus already granted, then grants the doubled amount on top, e.g. a 150 bonus
-    /// becomes 300 and 300 more coins are added, 450 in all. Nothing here stops a second call;
-    /// callers check isRewardCoinsDoubledAlready.
+    /// Grants the bonus already granted once more, so it is doubled, e.g. a 150 bonus becomes 300
+    /// in all, and saves the new coin total; the mission's kills were saved at its end. Nothing
+    /// here stops a second call; callers check isRewardCoinsDoubledAlready.
     /// </summary>
     public void doubleTheCoins()
     {
+        setTheOverallCoins(bonusCoinsTotal);
+
         int newCoinsTotal = (bonusCoinsTotal * 2);
         bonusCoinsTotal = newCoinsTotal;
 
         setTotalCoinsText(bonusCoinsTotal);
 
-        setTheOverallCoins(bonusCoinsTotal);
-
-        // missionStatus is set only by the two ending methods, so this must not run before a
-        // mission ends.
-        if (missionStatus.Equals("MissionAccomplished"))
-        {
-            persistsData(true);
-        }
-        else
-        {
-            persistsData(false);
-        }
+        GameData data = DataPersistence.instance.Load();
+        data.totalCoins = _coinsMGR.getTotalCoins();
+        DataPersistence.instance.Save(data);
 
         isRewardCoinsDoubled = true;
 

@@ -287,7 +287,9 @@ public class MissionTests : Play
 		Assert.Equal("5 coins", Text("GameResultsPopUp/TotalCoins"));
 		Do("click button_playVideoAd", "click button_playVideoAd");
 		Assert.Equal("10 coins", Text("GameResultsPopUp/TotalCoins"));
-		Assert.Equal("515", Text("CoinValue"));
+		Assert.Equal("510", Text("CoinValue"));
+		Assert.Equal(510, Save.totalCoins);
+		Assert.Equal(1, Save.getMissionData("Cebu").totalKills);
 		Do("click button_facebook");
 		Assert.True(Logged("[OpenURL] https://www.facebook.com/dialog/feed?link=https%3A%2F%2Fplay.google.com"));
 		Assert.True(Logged("caption=Mission%20Failed%21"));
