@@ -63,7 +63,7 @@ public class Host
 			Engine.Output?.Invoke("no active object: " + (words.Length > 1 ? words[1] : ""));
 			return true;
 		}
-		GameObject other = words.Length > 2 ? GameObject.Find(words[2]) : null;
+		GameObject other = words.Length > 2 ? Engine.FindAny(words[2]) : null;
 		switch (command)
 		{
 			case "down": Engine.Send(target, "OnMouseDown"); break;
@@ -76,7 +76,7 @@ public class Host
 			case "collide":
 			case "trigger":
 			case "exit":
-				if (other == null)
+				if (other == null || !other.activeInHierarchy)
 				{
 					Engine.Output?.Invoke("no active object: " + (words.Length > 2 ? words[2] : ""));
 					return true;
@@ -111,8 +111,11 @@ public class Host
 			return;
 		}
 		TextMesh text = go.GetComponent<TextMesh>();
+		Material material = go.GetComponent<Renderer>()?.sharedMaterial;
 		Engine.Output?.Invoke(name + ": active " + go.activeInHierarchy + ", position " + go.transform.position
-			+ (text != null ? ", text \"" + text.text.Replace(Environment.NewLine, "\\n") + "\"" : ""));
+			+ ", scale " + go.transform.localScale + ", rotation " + go.transform.eulerAngles
+			+ (text != null ? ", text \"" + text.text.Replace(Environment.NewLine, "\\n") + "\"" : "")
+			+ (material != null ? ", colour " + material.color + ", offset " + material.mainTextureOffset : ""));
 	}
 
 	void Quit()

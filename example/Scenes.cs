@@ -178,7 +178,7 @@ public static class Scenes
 			}
 		});
 		Add<MissionManager>(Obj("MissionManager"), m => { m.missionTitle = title; m.requiredKills = requiredKills; });
-		GameObject ammoUp = Prefab("AmmoUp", Add<SpriteRenderer>, Add<Collider2D>, Add<AmmoUp>);
+		GameObject ammoUp = Prefab("AmmoUp", Add<SpriteRenderer>, Add<Collider2D>, Add<AmmoUp>, g => Add<DestroyMeLater>(g, d => d.delay = 1));
 		ammoUp.tag = "AmmoUp";
 		Add<PowerUpsManager>(Obj("PowerUpsManager"), p => { p.ammoUpToGive = ammoUp; p.ammoUpGenerationInterval = 10; });
 		Add<CoinsManager>(Obj("CoinsManager", 12, 12), c => c.coinPrefab = Prefab("Coin", Add<SpriteRenderer>));
@@ -200,7 +200,7 @@ public static class Scenes
 		Add<TextMesh>(Obj("NumberOfKills", 0, 12), t => t.text = "0");
 		Add<Manager>(Obj("Manager"));
 		Obj("LifeUp", 6, -4, null, "AddOnLife", typeof(SpriteRenderer), typeof(Collider2D), typeof(AddOn));
-		if (makati) Obj("ScreenWallCenter", 10, -4, null, null, typeof(Collider2D));
+		if (makati) Obj("ScreenWallCenter", 10, -4, null, null, typeof(Collider2D), typeof(Walls));
 
 		GameObject menu = Obj("MenuBG", 0, 0, null, null, typeof(SpriteRenderer));
 		menu.transform.position = new Vector3(0, 0, -5);
@@ -210,9 +210,9 @@ public static class Scenes
 			m.bombBuyNowPrefab = Prefab("BuyNowBomb", Add<SpriteRenderer>, Add<Collider2D>, Add<AmmoBuyNow>);
 			m.excludeObjects = new List<string> { "CloseBtn" };
 		});
-		Obj("CloseBtn", 14, 10, menu, null, typeof(Collider2D), typeof(ManilaButton));
-		Clickable<ManilaButton>("StoreDisplay", 20, 12);
-		Clickable<ManilaButton>("GETFREECOINS", 16, 12);
+		Obj("CloseBtn", 14, 10, menu, null, typeof(SpriteRenderer), typeof(Collider2D), typeof(ManilaButton), typeof(Opacity));
+		Add<Opacity>(Clickable<ManilaButton>("StoreDisplay", 20, 12));
+		Add<Opacity>(Clickable<ManilaButton>("GETFREECOINS", 16, 12));
 	}
 
 	static GameObject ResultsPopUp()
@@ -272,9 +272,9 @@ public static class Scenes
 		return camera;
 	}
 
-	static void Clickable<T>(string name, float x, float y) where T : Component, new()
+	static GameObject Clickable<T>(string name, float x, float y) where T : Component, new()
 	{
-		Obj(name, x, y, null, null, typeof(SpriteRenderer), typeof(Collider2D), typeof(T));
+		return Obj(name, x, y, null, null, typeof(SpriteRenderer), typeof(Collider2D), typeof(T));
 	}
 
 	/// <summary>An object of the scene, with components of the given types in that order.</summary>

@@ -90,20 +90,23 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// material is this renderer's own copy of sharedMaterial, made when first read.
+	/// material is this renderer's own copy of its shared material, made when first read; from
+	/// then on sharedMaterial is that copy too, as in the engine.
 	/// </summary>
 	public class Renderer : Component
 	{
 		Material own;
+		Material shared = new Material();
 
-		public Material sharedMaterial = new Material();
 		public int sortingOrder;
+
+		public Material sharedMaterial { get { return own ?? shared; } }
 
 		public Material material
 		{
 			get
 			{
-				if (own == null) own = sharedMaterial.Copy();
+				if (own == null) own = shared.Copy();
 				return own;
 			}
 		}

@@ -148,8 +148,17 @@ namespace Stubs
 		/// <summary>A message to the object's scripts, such as a mouse press; false when none has it.</summary>
 		public static bool Send(GameObject go, string method) { return Send(go, method, null, false); }
 
-		/// <summary>Any object by name or path, inactive ones too.</summary>
-		public static GameObject FindAny(string path) { return Find(path, true); }
+		/// <summary>
+		/// Any object by name or path, inactive ones too; a path that ends in #N gives the N-th
+		/// match, counting from 1 in the order made.
+		/// </summary>
+		public static GameObject FindAny(string path)
+		{
+			int mark = path.LastIndexOf('#');
+			int n;
+			if (mark < 0 || !int.TryParse(path.Substring(mark + 1), out n)) return Find(path, true);
+			return Matches(path.Substring(0, mark), true).Skip(n - 1).FirstOrDefault();
+		}
 
 		// ---------------------------------------------------------------- frames
 
@@ -434,7 +443,9 @@ namespace Stubs
 			}
 		}
 
-		internal static GameObject Find(string path, bool includeInactive)
+		internal static GameObject Find(string path, bool includeInactive) { return Matches(path, includeInactive).FirstOrDefault(); }
+
+		static IEnumerable<GameObject> Matches(string path, bool includeInactive)
 		{
 			string[] names = path.Split('/');
 			foreach (GameObject go in objects)
@@ -447,9 +458,8 @@ namespace Stubs
 					t = t.parentTransform;
 					if (t == null || t.name != names[i]) break;
 				}
-				if (i < 0) return go;
+				if (i < 0) yield return go;
 			}
-			return null;
 		}
 
 		internal static GameObject[] FindWithTag(string tag)

@@ -49,7 +49,7 @@ public abstract class Play : IDisposable
 			.First(g => g.GetComponentInChildren<TextMesh>().text == mission);
 	}
 
-	/// <summary>A click on the mission's marker, which the commands can only name by its prefab.</summary>
+	/// <summary>A click on the mission's marker, found by the name that it shows.</summary>
 	protected static void ClickMarker(string mission)
 	{
 		Host.Click(Marker(mission));

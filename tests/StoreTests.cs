@@ -12,7 +12,10 @@ public class StoreTests : Play
 	public void StoreListsTheAmmoSellsPacksAndSavesOnClose()
 	{
 		PlayMission("Cebu");
-		Do("click StoreDisplay");
+		Do("down StoreDisplay");
+		Assert.Equal(0.5f, Find("StoreDisplay").GetComponent<Renderer>().material.color.a);
+		Do("up StoreDisplay");
+		Assert.Equal(1f, Find("StoreDisplay").GetComponent<Renderer>().material.color.a);
 		Assert.Equal(0, Time.timeScale);
 		string[] headers = { "Icon", "Name", "Damage", "Total", "Cost", "Buy Now" };
 		Assert.Equal(headers, MenuChildren().Where(headers.Contains));
