@@ -41,9 +41,13 @@ public class MenuTests : Play
 		Assert.Equal("Missions", Scene);
 		Do("click MissionsBack");
 		Assert.Equal("Start", Scene);
-		Do("click PlayNow", "key Escape");
-		Assert.Equal("Start", Scene);
-		Do("key Escape");
+		// Escape goes back from the scene shown, however it was reached.
+		Do("click PlayNow");
+		ClickMarker("Cebu");
+		Do("click ActiveButton", "key Escape");
+		Assert.Equal("Missions", Scene);
+		Assert.Equal(1, Count("BackButton"));
+		Do("click MissionsBack", "key Escape");
 		Assert.True(Logged("[Application.Quit]"));
 		Assert.False(host.Running);
 	}
