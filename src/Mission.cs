@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -63,9 +64,9 @@ public class Mission
         string[] position = currentPosition.Split(delimiter);
         if (position.Length == 3)
         {
-            float xPos = float.Parse(position[0]);
-            float yPos = float.Parse(position[1]);
-            float zPos = float.Parse(position[2]);
+            float xPos = float.Parse(position[0], CultureInfo.InvariantCulture);
+            float yPos = float.Parse(position[1], CultureInfo.InvariantCulture);
+            float zPos = float.Parse(position[2], CultureInfo.InvariantCulture);
 
             setVector3Position(xPos, yPos, zPos);
         }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Stubs;
@@ -63,6 +64,8 @@ public class MenuTests : Play
 	[Fact]
 	public void MissionMapLaysOutTheSixMissionsMergedWithTheSave()
 	{
+		// Where the decimal separator is a comma, the map's points still read as points.
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Boot();
 		GameData data = Save;
 		data.setMissionDone("Cebu");
