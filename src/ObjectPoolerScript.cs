@@ -54,10 +54,8 @@ public class ObjectPoolerScript : MonoBehaviour
     private string removeCloneString(string oldName)
     {
         string toBeRemoved = "(Clone)";
-        char[] charArray = toBeRemoved.ToCharArray();
-        // TrimEnd removes any trailing characters from the set "(Clone)", not the exact suffix, so
-        // a name ending in one of those letters loses them too.
-        string newName = oldName.TrimEnd(charArray);
+        // Only the exact suffix goes, so a name ending in one of its letters keeps them.
+        string newName = oldName.EndsWith(toBeRemoved) ? oldName.Substring(0, oldName.Length - toBeRemoved.Length) : oldName;
         return newName;
     }
 

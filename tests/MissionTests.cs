@@ -115,6 +115,17 @@ public class MissionTests : Play
 	}
 
 	[Fact]
+	public void PoolHandsBackAFreedCopyWhateverLettersItsNameEndsIn()
+	{
+		PlayMission("Cebu");
+		ObjectPoolerScript pool = ObjectPoolerScript.current;
+		pool.definedPooledObject = pool.definedPooledObject.Append(Engine.MakePrefab(new GameObject("Bone"))).ToArray();
+		GameObject bone = pool.GetPooledObject("Bone");
+		bone.SetActive(false);
+		Assert.Same(bone, pool.GetPooledObject("Bone"));
+	}
+
+	[Fact]
 	public void BombsExplodeOnContactAndKillWhileAnyAreHeld()
 	{
 		PlayMission("Cebu");
