@@ -215,9 +215,7 @@ public class MissionManager : MonoBehaviour
             if (targetGameObject != null)
             {
                 text = targetGameObject.GetComponent<TextMesh>();
-                // Singular only for 0 or 1 lives is not intended; any count up to 1 reads "Life:
-                // ".
-                string aux = getTotalLivesLeft() > 1 ? "Lives: " : "Life: ";
+                string aux = getTotalLivesLeft() != 1 ? "Lives: " : "Life: ";
                 text.text = aux + getTotalLivesLeft();
             }
         }
@@ -269,7 +267,7 @@ public class MissionManager : MonoBehaviour
             if (targetGameObject != null)
             {
                 text = targetGameObject.GetComponent<TextMesh>();
-                string aux = getTotalKills() > 1 ? "Kills: " : "Kill: ";
+                string aux = getTotalKills() != 1 ? "Kills: " : "Kill: ";
                 text.text = aux + getTotalKills();
             }
         }

@@ -73,7 +73,7 @@ public class MissionTests : Play
 		Engine.Collide(Find("Player"), shooter);
 		Engine.Frame();
 		Assert.Equal("Mission Failed!", Text("GameResultsPopUp/MissionAccomplishedOrFailed"));
-		Assert.Equal("Life: 0", Text("GameResultsPopUp/LivesScore"));
+		Assert.Equal("Lives: 0", Text("GameResultsPopUp/LivesScore"));
 		Assert.Equal(0, Count("Life(Clone)"));
 	}
 
