@@ -77,15 +77,15 @@ public class LivesManager : MonoBehaviour {
     }
     
     /// <summary>
-    /// Adds icons after the last one, which needs at least one icon already on screen.
+    /// Adds icons after the last one, or from this object's position when none is left.
     /// </summary>
     public void addLives(int newLivesCount)
     {
         int diffLives = newLivesCount - _remainingLife;
         for (int i = 0; i < diffLives; i++)
         {
-            GameObject objLife = _totalLives[_totalLives.Count-1];
-            Vector3 currentPos = objLife != null ? objLife.transform.position : Vector3.zero;
+            GameObject objLife = _totalLives.Count > 0 ? _totalLives[_totalLives.Count-1] : null;
+            Vector3 currentPos = objLife != null ? objLife.transform.position : this.gameObject.transform.position;
             float newX = currentPos.x + LIFE_UI_SPACE;
             Vector3 lifePosition = new Vector3(newX, currentPos.y, currentPos.z);
             GameObject life = Instantiate(lifePrefab, lifePosition, this.gameObject.transform.rotation) as GameObject;

@@ -75,6 +75,12 @@ public class MissionTests : Play
 		Assert.Equal("Mission Failed!", Text("GameResultsPopUp/MissionAccomplishedOrFailed"));
 		Assert.Equal("Lives: 0", Text("GameResultsPopUp/LivesScore"));
 		Assert.Equal(0, Count("Life(Clone)"));
+
+		// A life picked up with no icon left puts one back where the first stands.
+		Do("collide Player LifeUp");
+		Assert.Equal(1, Count("Life(Clone)"));
+		Assert.Equal(-19.5f, Find("Life(Clone)").transform.position.x, 3);
+		Assert.False(Logged("Exception"));
 	}
 
 	[Fact]
