@@ -80,11 +80,15 @@ public class ManilaButton : MonoBehaviour {
             _bulletMenuManager = _goMenuBG.GetComponent<BulletMenuManager>();
             _bulletMenuManager.removeBullets();
         }
-        // Closing the store saves ammo counts and coins into the loaded save; this needs a save to
-        // load and the menu's BulletMenuManager to have been found.
+        // Closing the store saves ammo counts and coins into the loaded save, or a new one when none
+        // loads; this needs the menu's BulletMenuManager to have been found.
         if (DataPersistence.instance != null)
         {
             GameData gameData = DataPersistence.instance.Load();
+            if (gameData == null)
+            {
+                gameData = new GameData();
+            }
             Dictionary <string, AmmoModel> ammoData = _bulletMenuManager.getStoreManager().getDefinedAmmo();
             gameData.updateAmmo(ammoData);
             gameData.totalCoins = _coinManager.getTotalCoins();

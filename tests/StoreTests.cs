@@ -12,6 +12,8 @@ public class StoreTests : Play
 	public void StoreListsTheAmmoSellsPacksAndSavesOnClose()
 	{
 		PlayMission("Cebu");
+		// With the save gone, closing the store writes a new one.
+		File.Delete(Path.Combine(dataPath, "duterte.dat"));
 		Do("down StoreDisplay");
 		Assert.Equal(0.5f, Find("StoreDisplay").GetComponent<Renderer>().material.color.a);
 		Do("up StoreDisplay");
