@@ -13,20 +13,13 @@ public class AchievementsScript : MonoBehaviour {
 	public const int achievement_killed_200_drug_pushers = 200;
 
 
-	private bool _isAuthenticated;
-
-	void Start () {
-		// Read once here, so a sign-in that completes after Start is not seen by this component.
-		_isAuthenticated = Social.localUser.authenticated;
-	}
-
 	/// <summary>
 	/// Only exact matches with the threshold constants report, so this must be called at each
 	/// increment; a count that jumps from 24 to 26 never unlocks the 25 achievement.
 	/// </summary>
 	public void checkAchievements(int killedEnemies){
 		
-		if (_isAuthenticated) {
+		if (Social.localUser.authenticated) {
 			switch (killedEnemies) {
 			case achievement_punched_10_drug_addicts:
 				
@@ -96,7 +89,7 @@ public class AchievementsScript : MonoBehaviour {
 
 	void OnMouseDown () {
 
-		if (_isAuthenticated) {
+		if (Social.localUser.authenticated) {
 			Debug.Log("Showing the UI Achievements...");
 			Social.ShowAchievementsUI();
 		}

@@ -4,16 +4,6 @@ using GooglePlayGames.BasicApi;
 
 public class LeaderBoardScript : MonoBehaviour {
 
-    private bool _isAuthenticated;
-
-
-	// Use this for initialization
-	void Start () {
-        // Sign-in is checked once at start; signing in later in this scene does not enable the
-        // button.
-        _isAuthenticated = Social.localUser.authenticated;
-	}
-	
 	// Update is called once per frame
 	void Update () {
 	    
@@ -21,7 +11,7 @@ public class LeaderBoardScript : MonoBehaviour {
 
     void OnMouseDown()
     {
-        if (_isAuthenticated)
+        if (Social.localUser.authenticated)
         {
             Debug.Log("Showing the UI Leaderboard...");
             Social.ShowLeaderboardUI();
