@@ -189,9 +189,8 @@ public class Gun : MonoBehaviour {
 					_currentBombCount = _ammoMGR.getCurrentAmmoCount(ammoType);
 					_currentBombToFire = _ammoMGR.getCurrentAmmo(ammoType);
 				}
-				// The button is hidden even when a new bomb type was loaded, until checkAmmoCount
-				// sees a nonzero count again or showBombButton is called.
-				_bombButton.SetActive(false);
+				// The button stays only when another bomb type with bombs left was loaded.
+				_bombButton.SetActive(_currentBombCount > 0);
 				
 			}else if(!_bombButton.activeInHierarchy){
 				_bombButton.SetActive(true);
