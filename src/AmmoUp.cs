@@ -9,7 +9,8 @@ public class AmmoUp : MonoBehaviour {
 	private PowerUpsManager _powerUpsManager;
 
 	void Start () {
-		_powerUpsManager = GameObject.Find ("PowerUpsManager").GetComponent<PowerUpsManager>();
+		GameObject powerUpsManagerObject = GameObject.Find ("PowerUpsManager");
+		_powerUpsManager = powerUpsManagerObject != null ? powerUpsManagerObject.GetComponent<PowerUpsManager>() : null;
 
 		if (_powerUpsManager != null) {
 			// Inspector values go in as arguments and are replaced by what the manager returns.

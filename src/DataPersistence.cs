@@ -42,9 +42,10 @@ public class DataPersistence : MonoBehaviour
 		if (File.Exists(Application.persistentDataPath + FILE_DATA))
 		{
 			BinaryFormatter bf = new BinaryFormatter();
-			FileStream fs = File.Open(Application.persistentDataPath + FILE_DATA, FileMode.Open);
-			loadData = bf.Deserialize(fs) as GameData;
-			fs.Close();
+			using (FileStream fs = File.Open(Application.persistentDataPath + FILE_DATA, FileMode.Open))
+			{
+				loadData = bf.Deserialize(fs) as GameData;
+			}
 		}
 
 		return loadData;

@@ -377,10 +377,10 @@ public class Enemy : MonoBehaviour {
 			}
 			Debug.Log ("Hit by Rody!");
 		} else {
-			// The colour goes from green at 1 health to red at 0 or below; the bar is scaled by
-			// health × 0.1 of its current width each hit, so repeated hits shrink it cumulatively.
+			// The colour goes from red at 0 health to green at 10; the bar's width is health × 0.1,
+			// whatever it was before the hit.
 			_healthBar.gameObject.GetComponentInChildren<Renderer>().material.color = Color.Lerp(Color.green, Color.red, 1-(health) * .1f);
-			_healthBar.transform.localScale = new Vector3 (_healthBar.localScale.x*(health/2f) * .20f, _healthBar.localScale.y, _healthBar.localScale.z);
+			_healthBar.transform.localScale = new Vector3 ((health/2f) * .20f, _healthBar.localScale.y, _healthBar.localScale.z);
 		}
 	}
 

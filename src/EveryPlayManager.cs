@@ -13,6 +13,10 @@ public class EveryPlayManager : MonoBehaviour {
         Everyplay.ReadyForRecording += OnReadyForRecording;
     }
 
+    void OnDestroy () {
+        Everyplay.ReadyForRecording -= OnReadyForRecording;
+    }
+
     private void SetUpRecording()
     {
         // Clips are capped at one minute.

@@ -130,7 +130,7 @@ public class SocialMediaManager : MonoBehaviour {
             
             if((count % col) == 0) {
                 newX  = this.gameObject.transform.position.x - 14f;
-                newY  = this.gameObject.transform.position.y - 6.5f;
+                newY  = newY - 13f;
             } else {
                 newX  = newX + 9f;
             }

@@ -59,7 +59,7 @@ public class StaticUIManager : MonoBehaviour {
     /// </summary>
     private void generateRandomObjects() {
         float countElements = randomObjects.Length;
-        int ranIndex        = (int)Random.Range(0, countElements);
+        int ranIndex        = Random.Range(0, (int)countElements);
         Instantiate(randomObjects[ranIndex]);
     }
 
