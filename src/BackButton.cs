@@ -14,7 +14,6 @@ public class BackButton : MonoBehaviour {
         instance = this;
 	    // make the gameObjects survive when switching scenes
         DontDestroyOnLoad(this.gameObject);
-        currentSceneIndex = SceneManager.GetActiveScene().buildIndex;
     }
     // Update is called once per frame
     void Update () {
