@@ -115,7 +115,7 @@ public static class Scenes
 		Add<BackgroundInfiniteScroll>(sky);
 		GameObject clouds = Obj("Clouds", 0, 8);
 		Add<Renderer>(clouds);
-		Add<OffSetScroller>(clouds);
+		Add<OffsetScroller>(clouds);
 		Add<Spin>(Obj("Sun", 10, 10));
 
 		// Ammo prefabs, named as the save names them.

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Scrolls the material's main texture sideways over time and puts the offset back when disabled.
 /// </summary>
-public class OffSetScroller : MonoBehaviour
+public class OffsetScroller : MonoBehaviour
 {
     public float scrollSpeed = 0.1f;
     public float length = 0.5f;
