@@ -96,7 +96,7 @@ public class Bomb : MonoBehaviour {
 		// The sound plays on every call, whatever string is passed.
 		_isExploding = exploding;
 		// PlaySound method in AudioManager is called
-		_audioManager.PlaySound (_audioSource, 4);
+		_audioManager.PlaySound (_audioSource, (int)AudioManager.Audios.BombExplosion);
 	}
 
 	// Public Method for destroying bomb

@@ -219,8 +219,8 @@ public class Enemy : MonoBehaviour {
 			// from a boss.
 			if (player != null) {
 				if (player.IsPunching) {
-					_audioManager.PlaySound (_audioSource, 8);
-					_audioManager.PlaySound (_audioSource, 2);
+					_audioManager.PlaySound (_audioSource, (int)AudioManager.Audios.HitByCriminal);
+					_audioManager.PlaySound (_audioSource, (int)AudioManager.Audios.Punch);
 					if (!_isEnemyBoss) {
 						_enemyMGR.updateNumberOfKills (true);
 						Destroy (gameObject);
@@ -269,8 +269,8 @@ public class Enemy : MonoBehaviour {
 	private void cayetanoPower(GameObject obj){
 		Cayetano cayetano = obj.GetComponent<Cayetano>();
 		Damage damage = cayetano.GetComponent<Damage> ();
-		_audioManager.PlaySound (_audioSource, 8);
-		_audioManager.PlaySound (_audioSource, 2);
+		_audioManager.PlaySound (_audioSource, (int)AudioManager.Audios.HitByCriminal);
+		_audioManager.PlaySound (_audioSource, (int)AudioManager.Audios.Punch);
 		if (!_isEnemyBoss) {
 			_enemyMGR.updateNumberOfKills (true);
 			Destroy (gameObject);
@@ -296,7 +296,7 @@ public class Enemy : MonoBehaviour {
 				//Instant Kill
 				if (damage.CurrentDamage >= _health.CurrentHealth) {
 					_enemyMGR.updateNumberOfKills (false);
-					_audioManager.PlaySound (_audioSource, 7);
+					_audioManager.PlaySound (_audioSource, (int)AudioManager.Audios.EnemyHitByFruit);
 					if (!_isEnemyBoss) {
 						Destroy (gameObject);
 					} else {
@@ -321,7 +321,7 @@ public class Enemy : MonoBehaviour {
 		if (damage != null) {
 			if (damage.CurrentDamage >= _health.CurrentHealth) {
 				_enemyMGR.updateNumberOfKills (false);
-				_audioManager.PlaySound (_audioSource, 7);
+				_audioManager.PlaySound (_audioSource, (int)AudioManager.Audios.EnemyHitByFruit);
 				if (_enemyShoot != null) {
 					_enemyShoot.cancelInvoke ();
 				}

@@ -42,9 +42,9 @@ public class MissionListener : MonoBehaviour {
     {
         string missionName = "Test";
         Transform[] mission = gameObject.GetComponentsInChildren<Transform>(true);
-        if(mission.Length == 6)
+        if(mission.Length == (int)Mission.MissionPrefabParts.LENGTH)
         {
-            Transform tranform = mission[1];// 1st child index is for name
+            Transform nameTransform = mission[(int)Mission.MissionPrefabParts.NAME];// 1st child index is for name
             // 0th child is for this item itself
             // 1st child is for the name textmesh
             // 2nd child is for the star textmesh
@@ -52,7 +52,7 @@ public class MissionListener : MonoBehaviour {
             // 4th child is for the background of that image
             // 5th child is for the lock image
 
-            TextMesh t = tranform.gameObject.GetComponent<TextMesh>(); // The name of the mission is a text mesh not string
+            TextMesh t = nameTransform.gameObject.GetComponent<TextMesh>(); // The name of the mission is a text mesh not string
             if(t != null)
             {
                 missionName = t.text;

@@ -203,14 +203,14 @@ public class MissionsManager : MonoBehaviour
 
         // Children are taken by position, root first, so the prefab must keep exactly this order
         // and count; otherwise nothing is updated.
-        if (childTransforms.Length == 6)
+        if (childTransforms.Length == (int)Mission.MissionPrefabParts.LENGTH)
         {
-            Transform mainMissionPrefab = childTransforms[0];
-            Transform mission = childTransforms[1];
-            Transform starIcon = childTransforms[2];
-            Transform notStartedIcon = childTransforms[3];
-            Transform missionBG = childTransforms[4];
-            Transform lockedIcon = childTransforms[5];
+            Transform mainMissionPrefab = childTransforms[(int)Mission.MissionPrefabParts.MAINHOLDER];
+            Transform mission = childTransforms[(int)Mission.MissionPrefabParts.NAME];
+            Transform starIcon = childTransforms[(int)Mission.MissionPrefabParts.STAR];
+            Transform notStartedIcon = childTransforms[(int)Mission.MissionPrefabParts.DOT];
+            Transform missionBG = childTransforms[(int)Mission.MissionPrefabParts.BACKGROUND];
+            Transform lockedIcon = childTransforms[(int)Mission.MissionPrefabParts.LOCKEDICON];
             updateMissionAccomplished(starIcon, notStartedIcon, lockedIcon, actualMission);
             updateMissionPosition(mainMissionPrefab, actualMission);
             updateMissionName(mission, actualMission);

@@ -233,7 +233,7 @@ public class Player : MonoBehaviour {
 	private void PlayCayetanoSoundFX()
 	{
 		// Random.Range with ints excludes the upper bound, so sound is 0 to 5.
-		int sound = Random.Range(0,6);
+		int sound = Random.Range(0,(int)AudioManager.CayetanoAudios.Size);
 		AudioSource audioSource = GameObject.Find("CayetanoAudioSource").GetComponent<AudioSource>();
 
 		// A new clip is skipped while the previous one still plays, so clips never overlap.
@@ -290,7 +290,7 @@ public class Player : MonoBehaviour {
 		// Jump requests in mid-air are dropped, sound included.
 		if(grounded)
 		{
-			_audioManager.PlaySound(_audioSource,3);//play sound here
+			_audioManager.PlaySound(_audioSource,(int)AudioManager.Audios.Jump);//play sound here
 			_jump = true;
 		}
 	}
@@ -350,7 +350,7 @@ public class Player : MonoBehaviour {
 					}
 					objectCollided.gameObject.SetActive(false);
 					blinkFadeAnimation();
-					_audioManager.PlaySound(_audioSource,8);
+					_audioManager.PlaySound(_audioSource,(int)AudioManager.Audios.HitByCriminal);
 				}
 				else
 				{
@@ -374,7 +374,7 @@ public class Player : MonoBehaviour {
 			
 				if(bulletUp != null)
 				{
-					_audioManager.PlaySound(_audioSource,5);//play sound here
+					_audioManager.PlaySound(_audioSource,(int)AudioManager.Audios.PowerUp);//play sound here
 					_powerUpMGR.AddAmmoUp(bulletUp.AmmoName,bulletUp.Count,bulletUp.Type);
 				}
 				
