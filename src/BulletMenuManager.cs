@@ -140,11 +140,10 @@ public class BulletMenuManager : MonoBehaviour {
 	/// Returns null when no sprite has that name; the row is then drawn with an empty renderer.
 	/// </summary>
 	private Sprite getSprite(string spriteName){
-		Sprite[] sprites = _sprites;
 		Sprite returnResult = null;
-		for (int i = 0; i < sprites.Length; ++i) {
-			if (sprites [i].name.Equals (spriteName)) {
-				returnResult = sprites [i];
+		for (int i = 0; i < _sprites.Length; ++i) {
+			if (_sprites [i].name.Equals (spriteName)) {
+				returnResult = _sprites [i];
 				break;
 			}
 		}
@@ -212,7 +211,7 @@ public class BulletMenuManager : MonoBehaviour {
 		ammoBuyNow.quantity = getDefaultQuantity (type);
 		ammoBuyNow.type = model.Type;
 
-		var obj = Instantiate(buyNowSprite, v3, gameObject.transform.rotation) as GameObject;
+		var obj = Instantiate(buyNowSprite, v3, gameObject.transform.rotation);
 		obj.name = objectName;
 		obj.transform.parent = gameObject.transform; 
 	}

@@ -66,7 +66,7 @@ public class CoinsManager : MonoBehaviour {
 		Vector3 vector3 = new Vector3 (iconPositionX, Y_Position, Z_Position);
 
 
-		var obj = Instantiate(coinPrefab, vector3, gameObject.transform.rotation) as GameObject;
+		var obj = Instantiate(coinPrefab, vector3, gameObject.transform.rotation);
 		obj.name = "Icon";
 		obj.transform.parent = gameObject.transform; 
 

@@ -241,7 +241,7 @@ public class Gun : MonoBehaviour {
 				_audioManager.PlaySound(_audioSource, (int)AudioManager.Audios.ThrowBomb);
 				// Bombs are instantiated fresh each throw rather than taken from the object pool
 				// used for bullets.
-				GameObject bombThrown = (GameObject) Instantiate(_currentBombToFire, gameObject.transform.position, gameObject.transform.rotation);
+				GameObject bombThrown = Instantiate(_currentBombToFire, gameObject.transform.position, gameObject.transform.rotation);
 				Bomb bombScript = bombThrown.GetComponent<Bomb>();
 				string bombName = bombScript.name;
 				if (bombScript != null && !string.IsNullOrEmpty(bombName)) {

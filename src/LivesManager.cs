@@ -56,7 +56,7 @@ public class LivesManager : MonoBehaviour {
             // at 0.5, 1.0 and 1.5.
             currentX += LIFE_UI_SPACE;
             Vector3 lifePosition = new Vector3(currentX, currentY, currentZ);
-            GameObject sinkLife = Instantiate(lifePrefab, lifePosition, this.gameObject.transform.rotation) as GameObject;
+            GameObject sinkLife = Instantiate(lifePrefab, lifePosition, this.gameObject.transform.rotation);
             _totalLives.Add(sinkLife);
         }
     }
@@ -88,7 +88,7 @@ public class LivesManager : MonoBehaviour {
             Vector3 currentPos = objLife != null ? objLife.transform.position : this.gameObject.transform.position;
             float newX = currentPos.x + LIFE_UI_SPACE;
             Vector3 lifePosition = new Vector3(newX, currentPos.y, currentPos.z);
-            GameObject life = Instantiate(lifePrefab, lifePosition, this.gameObject.transform.rotation) as GameObject;
+            GameObject life = Instantiate(lifePrefab, lifePosition, this.gameObject.transform.rotation);
             _remainingLife = newLivesCount;
             _totalLives.Add(life);
         }

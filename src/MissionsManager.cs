@@ -122,7 +122,7 @@ public class MissionsManager : MonoBehaviour
         foreach (KeyValuePair<string, Mission> mission in PredefinedMissions)
         {
             Mission actualMission = SyncMissionsData(mission.Key, new Mission(mission.Value, LOCATION_DELIMITER));
-            GameObject missionInstance = Instantiate(missionPrefab, actualMission.getVector3Position(), missionPrefab.transform.rotation) as GameObject;
+            GameObject missionInstance = Instantiate(missionPrefab, actualMission.getVector3Position(), missionPrefab.transform.rotation);
             attachToMissionsListObject(missionInstance);
             placeMissionToScene(missionInstance, actualMission);
         }

@@ -195,7 +195,7 @@ public class Player : MonoBehaviour {
 					// Facing right spawns at x = -33 and moves right; facing left spawns at x = 33
 					// and moves left.
 					playerPos.x = -33;
-					c = (GameObject) Instantiate(_cayetano,playerPos,_cayetano.transform.rotation);
+					c = Instantiate(_cayetano,playerPos,_cayetano.transform.rotation);
 					c.GetComponent<Cayetano>().setDirection("MoveRight");
 				}
 				else
@@ -204,7 +204,7 @@ public class Player : MonoBehaviour {
 					playerPos.x = 33;
 
 					playerRotation.y = 0;
-					c = (GameObject) Instantiate(_cayetano,playerPos,playerRotation);
+					c = Instantiate(_cayetano,playerPos,playerRotation);
 
 					var transforms = c.GetComponentsInChildren<Transform>();
 					if(transforms != null)

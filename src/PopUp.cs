@@ -110,7 +110,7 @@ public class PopUp : MonoBehaviour {
 	public void createPopUp(GameObject missionPopUpPrefab)
 	{
 		isPopUpState = true;
-		PopUpInstance = Instantiate(missionPopUpPrefab) as GameObject;
+		PopUpInstance = Instantiate(missionPopUpPrefab);
 		Debug.Log("PopUp Created: " + PopUpInstance.GetInstanceID());
 	}
 

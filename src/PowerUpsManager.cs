@@ -27,13 +27,12 @@ public class PowerUpsManager : MonoBehaviour {
 			// Spawns one pickup at a random x between the bounds, keeping the prefab's own y and
 			// this object's z.
 			float positionToSpawn = Random.Range(maxLeftPosition, maxRightPosition);
-			GameObject activeGameObject = ammoUpToGive;
 			Vector3 spawnPosition ;
 			spawnPosition = new Vector3();
-			spawnPosition.y = activeGameObject.transform.position.y;
+			spawnPosition.y = ammoUpToGive.transform.position.y;
 			spawnPosition.z = gameObject.transform.position.z;
 			spawnPosition.x = positionToSpawn;
-			Instantiate(activeGameObject, spawnPosition, gameObject.transform.rotation); 
+			Instantiate(ammoUpToGive, spawnPosition, gameObject.transform.rotation); 
 		}
 	}
 

@@ -66,7 +66,7 @@ public class SocialMediaManager : MonoBehaviour {
                 newSocBtn.coin                = media.freeCoins;
                 newSocBtn.url                 = media.url;
 
-                GameObject clone              = Instantiate(btnClaim, position, this.gameObject.transform.rotation) as GameObject;
+                GameObject clone              = Instantiate(btnClaim, position, this.gameObject.transform.rotation);
                 clone.name                    = "button_" + media.id;
                 // Parented to this object like the icons, so the whole grid moves together.
                 clone.transform.parent        = this.gameObject.transform;
@@ -91,7 +91,7 @@ public class SocialMediaManager : MonoBehaviour {
                 newSocBtn.coin                = media.freeCoins;
                 newSocBtn.url                 = media.url;
 
-                GameObject clone              = Instantiate(btnLiked, position, this.gameObject.transform.rotation) as GameObject;
+                GameObject clone              = Instantiate(btnLiked, position, this.gameObject.transform.rotation);
                 clone.name                    = "button_" + media.id;
                 clone.transform.parent        = this.gameObject.transform;
                 break;
@@ -157,10 +157,10 @@ public class SocialMediaManager : MonoBehaviour {
         // read. For an icon 4 units tall, the button goes 4 / 2 + 2.5 = 4.5 below the icon's
         // centre.
         Renderer rend       = objClone.GetComponent<Renderer>();
-        double btnyVector   = rend.bounds.size.y / 2;
+        float btnyVector    = rend.bounds.size.y / 2;
         btnyVector          = btnyVector + 2.5f;
         
-        v3.y               -= (float)btnyVector;
+        v3.y               -= btnyVector;
 
         // The prefab is chosen by state. Its component is filled before cloning so the clone
         // carries id, status, coins and url.
@@ -171,7 +171,7 @@ public class SocialMediaManager : MonoBehaviour {
         _scMediaButton.coin                = media.freeCoins;
         _scMediaButton.url                 = media.url;
 
-        GameObject btnClone                 = Instantiate(btn, v3, this.gameObject.transform.rotation) as GameObject;
+        GameObject btnClone                 = Instantiate(btn, v3, this.gameObject.transform.rotation);
         btnClone.name                       = "button_"+media.id;
         btnClone.transform.parent           = this.gameObject.transform;
     }

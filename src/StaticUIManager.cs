@@ -58,8 +58,7 @@ public class StaticUIManager : MonoBehaviour {
     /// Instantiate without a position uses the prefab's own placement.
     /// </summary>
     private void generateRandomObjects() {
-        float countElements = randomObjects.Length;
-        int ranIndex        = Random.Range(0, (int)countElements);
+        int ranIndex        = Random.Range(0, randomObjects.Length);
         Instantiate(randomObjects[ranIndex]);
     }
 
