@@ -66,12 +66,12 @@ public class AmmoManager : MonoBehaviour {
 
 	private void updateAmmoImageDisplay(string ammoType){
 		Debug.Log ("[+]updateAmmoImageDisplay");
-		string bombName = getCurrentAmmoName (ammoType);
+		string ammoName = getCurrentAmmoName (ammoType);
 
 		// Takes the first sprite whose name equals the ammo name or is contained in it, so sprite
 		// order decides between near matches.
 		foreach (Sprite sprite in _storeMGR.getLoadedSprites()) {
-			if(sprite.name.Equals(bombName) || bombName.Contains(sprite.name)){
+			if(sprite.name.Equals(ammoName) || ammoName.Contains(sprite.name)){
 				switch(ammoType){
 				case AmmoModel.TYPE_BOMB: _bombImageDisplay.sprite = sprite; break;
 				case AmmoModel.TYPE_BULLET: _bulletImageDisplay.sprite = sprite; break;

@@ -42,7 +42,7 @@ public class Enemy : MonoBehaviour {
 	private float _maxLeftPos = -40f; 
 	private int _isMoveBackward; //Run Backward
 	private float _FaceRight;
-	private bool R_leftoRight; //Teleport
+	private bool R_leftToRight; //Teleport
 	private bool R_rightToLeft; //Teleport
 	private bool L_leftToRight; //Teleport
 	private bool L_rightToLeft; //Teleport
@@ -116,11 +116,11 @@ public class Enemy : MonoBehaviour {
 		} else {//Boss is going to teleport.
 			if (posX >= 40 && posX <= _maxRightPos) {
 				//Proceed to left && Set Native positions
-				if (R_rightToLeft && R_leftoRight) {
+				if (R_rightToLeft && R_leftToRight) {
 					//teleport to the left.
 					teleport (LEFT_POS);
 					R_rightToLeft = false;
-					R_leftoRight = false;
+					R_leftToRight = false;
 				} else {
 					_animator.SetBool(_isMoveBackward, false);
 					_direction = EnemyMovement.MOVE_LEFT;
@@ -132,7 +132,7 @@ public class Enemy : MonoBehaviour {
 				//Proceed to right
 				_animator.SetBool(_isMoveBackward, true);
 				_direction = EnemyMovement.MOVE_RIGHT;
-				R_leftoRight = true;
+				R_leftToRight = true;
 			} else {
 				if (posX > _maxLeftPos && posX <= -35) {
 					//Proceed to right && Set Native positions

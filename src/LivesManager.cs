@@ -56,8 +56,8 @@ public class LivesManager : MonoBehaviour {
             // at 0.5, 1.0 and 1.5.
             currentX += LIFE_UI_SPACE;
             Vector3 lifePosition = new Vector3(currentX, currentY, currentZ);
-            GameObject sinkLife = Instantiate(lifePrefab, lifePosition, this.gameObject.transform.rotation);
-            _totalLives.Add(sinkLife);
+            GameObject life = Instantiate(lifePrefab, lifePosition, this.gameObject.transform.rotation);
+            _totalLives.Add(life);
         }
     }
 

@@ -215,8 +215,8 @@ public class MissionManager : MonoBehaviour
             if (targetGameObject != null)
             {
                 text = targetGameObject.GetComponent<TextMesh>();
-                string aux = getTotalLivesLeft() != 1 ? "Lives: " : "Life: ";
-                text.text = aux + getTotalLivesLeft();
+                string label = getTotalLivesLeft() != 1 ? "Lives: " : "Life: ";
+                text.text = label + getTotalLivesLeft();
             }
         }
     }
@@ -267,8 +267,8 @@ public class MissionManager : MonoBehaviour
             if (targetGameObject != null)
             {
                 text = targetGameObject.GetComponent<TextMesh>();
-                string aux = getTotalKills() != 1 ? "Kills: " : "Kill: ";
-                text.text = aux + getTotalKills();
+                string label = getTotalKills() != 1 ? "Kills: " : "Kill: ";
+                text.text = label + getTotalKills();
             }
         }
     }

@@ -81,9 +81,9 @@ public class Movement : MonoBehaviour {
 		
 		if( childTransforms != null)
 		{
-			Transform todo = childTransforms[1];
-			if (todo.name == "Name") {
-				todo.transform.eulerAngles = new Vector2(0, _FaceRight);
+			Transform firstChild = childTransforms[1];
+			if (firstChild.name == "Name") {
+				firstChild.transform.eulerAngles = new Vector2(0, _FaceRight);
 			}
 		}
 	}

@@ -68,13 +68,12 @@ public class ObjectPoolerScript : MonoBehaviour
             {
                 // Bullets match by their component's name; other objects by their own trimmed
                 // name.
-                Bullet b = pooled.GetComponent<Bullet>();
-                if (b != null)
+                Bullet bullet = pooled.GetComponent<Bullet>();
+                if (bullet != null)
                 {
-                    string n = b.name;
-                    if (n.Equals(name))
+                    if (bullet.name.Equals(name))
                     {
-                        Debug.Log("Returning Bullet: " + n);
+                        Debug.Log("Returning Bullet: " + bullet.name);
                         return pooled; //if the object is available, return it
                     }
                 }

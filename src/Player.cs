@@ -191,22 +191,22 @@ public class Player : MonoBehaviour {
 				
 				if(_isFacingRight)
 				{
-					GameObject c;
+					GameObject cayetano;
 					// Facing right spawns at x = -33 and moves right; facing left spawns at x = 33
 					// and moves left.
 					playerPos.x = -33;
-					c = Instantiate(_cayetano,playerPos,_cayetano.transform.rotation);
-					c.GetComponent<Cayetano>().setDirection("MoveRight");
+					cayetano = Instantiate(_cayetano,playerPos,_cayetano.transform.rotation);
+					cayetano.GetComponent<Cayetano>().setDirection("MoveRight");
 				}
 				else
 				{
-					GameObject c;
+					GameObject cayetano;
 					playerPos.x = 33;
 
 					playerRotation.y = 0;
-					c = Instantiate(_cayetano,playerPos,playerRotation);
+					cayetano = Instantiate(_cayetano,playerPos,playerRotation);
 
-					var transforms = c.GetComponentsInChildren<Transform>();
+					var transforms = cayetano.GetComponentsInChildren<Transform>();
 					if(transforms != null)
 					{
 
@@ -224,7 +224,7 @@ public class Player : MonoBehaviour {
 						gBullet.transform.position = b;
 					}
 
-					c.GetComponent<Cayetano>().setDirection("MoveLeft");
+					cayetano.GetComponent<Cayetano>().setDirection("MoveLeft");
 				}
 			}
 		}

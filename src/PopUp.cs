@@ -133,9 +133,9 @@ public class PopUp : MonoBehaviour {
 
 	private void updateDescription(Transform Description, Mission mission)
 	{
-		TextMesh name = Description.GetComponent<TextMesh>();
-		if (name != null) {
-			name.text = mission.Description;
+		TextMesh textMesh = Description.GetComponent<TextMesh>();
+		if (textMesh != null) {
+			textMesh.text = mission.Description;
 		}else{
 			Debug.Log("Error!");
 		}
@@ -143,9 +143,9 @@ public class PopUp : MonoBehaviour {
 
 	private void updateHighScore(Transform highScore, Mission mission)
 	{
-		TextMesh name = highScore.GetComponent<TextMesh>();
-		if (name != null) {
-			name.text = HIGH_SCORE + mission.getTotalKills().ToString();
+		TextMesh textMesh = highScore.GetComponent<TextMesh>();
+		if (textMesh != null) {
+			textMesh.text = HIGH_SCORE + mission.getTotalKills().ToString();
 		}else{
 			Debug.Log("Error!");
 		}
@@ -154,19 +154,19 @@ public class PopUp : MonoBehaviour {
 	private void updateActiveButton(Transform activeButton, Mission mission)
 	{
 		
-		TextMesh name = activeButton.GetComponent<TextMesh>();
-		if (name != null) {
+		TextMesh textMesh = activeButton.GetComponent<TextMesh>();
+		if (textMesh != null) {
 			// Missions that are not downloaded always show the Coming Soon label, whatever their
 			// done state.
 			if (mission.isMissionDownloaded()) {
 				if (mission.isMissionDone()) {
-					name.text = REVISIT_MISSION;
+					textMesh.text = REVISIT_MISSION;
 				}else{
-					name.text = START_MISSION;
+					textMesh.text = START_MISSION;
 				}
 				
 			}else{
-				name.text = COMING_SOON;
+				textMesh.text = COMING_SOON;
 			}
 		}else{
 			Debug.Log("Error!");
@@ -175,19 +175,19 @@ public class PopUp : MonoBehaviour {
 
 	private void updateHeader(Transform Header, Mission mission)
 	{
-		TextMesh name = Header.GetComponent<TextMesh>();
-		if (name != null) {
+		TextMesh textMesh = Header.GetComponent<TextMesh>();
+		if (textMesh != null) {
 			// When none of the states match, the text is left as it was and is still copied into
 			// Header.
 			if (mission.isMissionCurrent())
 			{
-				name.text = ACTIVE_MISSION;
+				textMesh.text = ACTIVE_MISSION;
 			}else if (mission.isMissionDone()){
-				name.text = DONE_MISSION;
+				textMesh.text = DONE_MISSION;
 			}else if (mission.isMissionLocked()){
-				name.text = LOCKED_MISSION;
+				textMesh.text = LOCKED_MISSION;
 			}
-			this.Header = name.text;
+			this.Header = textMesh.text;
 		}else{
 			Debug.LogError("TextMesh Object does not exists!");
 		}

@@ -16,7 +16,7 @@ public class PopUpButton : MonoBehaviour {
 			GameObject popup = GameObject.Find(PopUpManagerContainer);
 			if (popup != null) {
 				_popUpManager = popup.GetComponent<PopUp>();
-				TextMesh tm   = hasTextMesh();
+				TextMesh tm   = getTextMesh();
 				if (tm != null) {
 					string buttonTextName = tm.text;
 					if( !string.IsNullOrEmpty(buttonTextName) ) {
@@ -35,7 +35,7 @@ public class PopUpButton : MonoBehaviour {
 		}
 	}
 
-	private TextMesh hasTextMesh()
+	private TextMesh getTextMesh()
 	{
 		TextMesh tm = gameObject.GetComponent<TextMesh>();
 		return tm;

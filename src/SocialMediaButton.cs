@@ -26,9 +26,9 @@ public class SocialMediaButton : MonoBehaviour {
 	void OnMouseDown()
 	{
 		// Saved data is loaded fresh on each tap, with a new GameData used when nothing is saved.
-		GameData ptr = DataPersistence.instance.Load();
-		if (ptr == null) {
-			ptr = new GameData();
+		GameData gameData = DataPersistence.instance.Load();
+		if (gameData == null) {
+			gameData = new GameData();
 		}
 	
 		switch(buttonStatus)
@@ -37,15 +37,15 @@ public class SocialMediaButton : MonoBehaviour {
 			_socialMediaManager.like(id);
 			// Liking sets the claim status so the next tap pays out; claiming adds coins and sets
 			// the liked status, after which taps only log.
-			ptr.setSocialMediaClaimStatus(id);
-			DataPersistence.instance.Save(ptr);
+			gameData.setSocialMediaClaimStatus(id);
+			DataPersistence.instance.Save(gameData);
 			break;
 		case SocialMediaStatus.Claim:
 			_socialMediaManager.claim(id);
 			_coinsManager.addCoin(coin);
-			ptr.totalCoins = _coinsManager.getTotalCoins();
-			ptr.setSocialMediaLikedStatus(id);
-			DataPersistence.instance.Save(ptr);
+			gameData.totalCoins = _coinsManager.getTotalCoins();
+			gameData.setSocialMediaLikedStatus(id);
+			DataPersistence.instance.Save(gameData);
 			break;
 		case SocialMediaStatus.Liked:
 			Debug.Log("Liked");

@@ -64,8 +64,8 @@ public class TouchControllerButtons : MonoBehaviour {
         
         // Matches on the object's name, not its tag, so button names must match these cases
         // exactly.
-        string tag = hit.transform.gameObject.name;
-        switch (tag) {
+        string buttonName = hit.transform.gameObject.name;
+        switch (buttonName) {
             case "MoveLeft":
                 _player.MoveLeft();
                 break;
@@ -101,8 +101,8 @@ public class TouchControllerButtons : MonoBehaviour {
             return;
         }
         
-        string tag = hit.transform.gameObject.name;
-        switch (tag) {
+        string buttonName = hit.transform.gameObject.name;
+        switch (buttonName) {
             case "MoveLeft":
                 _player.SetMoveLeft(false);
                 break;
